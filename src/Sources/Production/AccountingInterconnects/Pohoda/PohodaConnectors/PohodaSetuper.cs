@@ -163,7 +163,7 @@ namespace Quaretix.InShop.PohodaConnectors
                 result.Add(String.Format("Aplikace Pohoda nebyla na zadané cestě {0} nalezena.", AppPath));
             }
 
-            if ((int)PreferenceWraper.ProductImportRequestType != 0 && String.IsNullOrEmpty(PreferenceWraper.ProductImportRequestValue))
+            if (PreferenceWraper.ProductImportRequestType != ProductImportRequestType.All && String.IsNullOrEmpty(PreferenceWraper.ProductImportRequestValue))
             {
                 result.Add("Není nastavena volba pro způsob načtení zboží z Pohody při importu do InShopu.");
             }
