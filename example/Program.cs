@@ -1,4 +1,4 @@
-// The start: does the host's part on a configuration file. Usage: example <configuration file> [path to Pohoda.exe]
+// Example: does the host's part on a configuration file. Usage: example <configuration file> [path to Pohoda.exe]
 using System;
 using Quaretix.InShop.DataConnectors;
 using Quaretix.InShop.DataConnectors.DataExchangeLayer.Exchange;
